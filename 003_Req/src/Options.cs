@@ -12,7 +12,7 @@ namespace Req
       public string[] connectEndPoints = new[] { "tcp://localhost:5555" };
 
       [Option("m", "message", Required = true, HelpText = "Specify request template, #nb# becomes the request number (may be repeated)")]
-      public string[] alterMessages;
+      public string[] altMessages;
 
       [Option("n", "max", DefaultValue = -1, Required = false, HelpText = "Specify how many requests to send (negative means no limit)")]
       public long maxMessage = -1;

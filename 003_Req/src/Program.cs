@@ -58,14 +58,14 @@ namespace Req
                   }
 
                   // Puts index back at the first message once every message has been used.
-                  if (index == options.alterMessages.Count())
+                  if (index == options.altMessages.Count())
                   {
                      index = 0;
                   }
 
                   // "#nb#" takes the count with at least two digits, so 7 gives "07" and 123 gives
                   // "123". Messages are used in turn and start again from the first.
-                  message = options.alterMessages[index++].Replace("#nb#", count.ToString("d2"));
+                  message = options.altMessages[index++].Replace("#nb#", count.ToString("d2"));
 
                   Thread.Sleep(options.delay);
                   // send message
